@@ -15,6 +15,7 @@ namespace BlackHole.Managers
             if (!m_windows.TryGetValue(typeof(T), out MonoBehaviour window))
             {
                 window = new GameObject(typeof(T).Name).AddComponent<T>();
+                window.transform.SetParent(transform);
                 m_windows[typeof(T)] = window;
             }
             window.gameObject.SetActive(true);
