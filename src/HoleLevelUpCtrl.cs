@@ -31,12 +31,12 @@ namespace BlackHole.Player
         protected virtual void InitializeScale()
         {
             // Example: with radius 1.5 the spin holder scale is 1. scaleRadiusRatio maps radius to
-            // scale, so the first assignment leaves the scale unchanged.
+            // a factor of the base scale, so the first assignment leaves the scale unchanged.
             holeCollider.radius = m_BlackHoleCtrl.HoleData.CurrentHoleData.Radius;
             spinHolder.LocalScale(holeCollider.radius / 1.5f);
             scaleSyncHolder.LocalScale(spinHolder.transform.localScale);
             baseScale = transform.localScale;
-            scaleRadiusRatio = transform.localScale.x / m_BlackHoleCtrl.HoleData.CurrentHoleData.Radius;
+            scaleRadiusRatio = 1f / m_BlackHoleCtrl.HoleData.CurrentHoleData.Radius;
             transform.localScale = baseScale * (m_BlackHoleCtrl.HoleData.CurrentHoleData.Radius * scaleRadiusRatio);
         }
 

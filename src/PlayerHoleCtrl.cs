@@ -114,7 +114,7 @@ namespace BlackHole.Player
         private void ResumeHoleState()
         {
             // On destroy the hole removes its player-only components and returns the pooled
-            // camera.
+            // camera unless a despawn already returned it.
             gameObject.tag = "Untagged";
             Destroy(m_playerMoveCtrl);
             UnRegisterPlayerUICtrl();
@@ -123,7 +123,8 @@ namespace BlackHole.Player
             UnRegisterHoleReviveCtrl();
             UnRegisterHoleDeathCtrl();
             UnRegisterHoleMoveCtrl();
-            PoolManager.Pools["BlackHoles"].Despawn(m_PlayerCamera, PoolManager.Pools["BlackHoles"].transform);
+            if (m_PlayerCamera != null)
+                PoolManager.Pools["BlackHoles"].Despawn(m_PlayerCamera, PoolManager.Pools["BlackHoles"].transform);
         }
 
         public override void AddKillCount(int killCount)
@@ -160,10 +161,20 @@ namespace BlackHole.Player
             }
         }
 
+        // Awake and Start do not rerun on a respawn, so the camera and events come back here.
+        private void OnSpawned()
+        {
+            if (m_PlayerCamera != null)
+                return;
+            SpawnCamera();
+            RegisterEvents();
+        }
+
         private void OnDespawned()
         {
             UnregisterEvents();
             PoolManager.Pools["BlackHoles"].Despawn(m_PlayerCamera, PoolManager.Pools["BlackHoles"].transform);
+            m_PlayerCamera = null;
         }
 
         void OnDestroy()

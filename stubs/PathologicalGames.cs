@@ -28,6 +28,7 @@ namespace PathologicalGames
             m_despawned.Remove(instance);
             instance.SetParent(parent);
             instance.gameObject.SetActive(true);
+            instance.gameObject.BroadcastMessage("OnSpawned");
             return instance;
         }
 

@@ -251,7 +251,7 @@ public class HoleTests
     }
 
     [Fact]
-    public void DespawningPlayerUnhooksDataAndReturnsCamera()
+    public void DespawningPlayerUnhooksDataAndReturnsCameraUntilRespawned()
     {
         PlayerHoleCtrl player = Player();
         Engine.Run(1);
@@ -260,6 +260,14 @@ public class HoleTests
         player.HoleData.AddScore(5);
         Assert.Empty(s_sent);
         Assert.True(camera.parent == m_pool.transform && !camera.gameObject.activeSelf);
+        m_pool.Spawn("Player", null);
+        player.HoleData.AddScore(5);
+        Assert.Single(s_sent);
+        Assert.True(camera.parent == player.transform && camera.gameObject.activeSelf);
+        m_pool.Despawn(player.transform, m_pool.transform);
+        PlayerHoleCtrl next = Player();
+        UnityEngine.Object.Destroy(player.gameObject);
+        Assert.True(camera.parent == next.transform && camera.gameObject.activeSelf);
     }
 
     [Fact]
