@@ -13,7 +13,7 @@ namespace BlackHole.Player
     {
         private BlackHoleCtrl m_BlackHoleCtrl;
         private List<ObjBase> m_ObjBaseList = new List<ObjBase>();
-        private float m_ToTargeDis;
+        private float m_ToTargetDis;
         private float m_StartFindRange = 10f;
         private float m_AddExtend = 1f;
         private Vector2 m_ToDir = Vector2.zero;
@@ -94,10 +94,10 @@ namespace BlackHole.Player
                         {
                             obj = m_ObjBaseList[j];
                             m_TargetPos = new Vector3(m_ObjBaseList[j].transform.position.x, 0, m_ObjBaseList[j].transform.position.z);
-                            m_ToTargeDis = Vector3.Distance(m_TargetPos, LocalPos);              
+                            m_ToTargetDis = Vector3.Distance(m_TargetPos, LocalPos);              
                             // A target nearer than 0.2 is skipped because the direction to it
                             // would be near zero length.
-                            if (m_ToTargeDis < 0.2)
+                            if (m_ToTargetDis < 0.2)
                             {
                                 continue;
                             }
@@ -122,11 +122,11 @@ namespace BlackHole.Player
             // The target is dropped on arrival within 0.5, or once the hole has drifted farther
             // than its starting distance. The second check also catches targets moved or eaten by
             // someone else.
-            if (Vector3.Distance(LocalPos, m_TargetPos) < 0.5 || Vector3.Distance(LocalPos, m_TargetPos) > m_ToTargeDis)
+            if (Vector3.Distance(LocalPos, m_TargetPos) < 0.5 || Vector3.Distance(LocalPos, m_TargetPos) > m_ToTargetDis)
             {
                 m_ToDir = Vector2.zero;
                 m_TargetPos = Vector3.zero;
-                m_ToTargeDis = 0;
+                m_ToTargetDis = 0;
                 m_CurState = State.Free;
 
             }

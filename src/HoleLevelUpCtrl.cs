@@ -49,15 +49,15 @@ namespace BlackHole.Player
 
         private IEnumerator SizeGrowLerp(float targetRadius)
         {
-            float elaspedTime = 0f;
+            float elapsedTime = 0f;
             Vector3 endScale = baseScale * (targetRadius * scaleRadiusRatio);
 
-            while (elaspedTime < growTime)
+            while (elapsedTime < growTime)
             {
-                elaspedTime += Time.deltaTime;
+                elapsedTime += Time.deltaTime;
                 // Lerping from the current scale with a rising t eases out. The final assignment
                 // then snaps the exact end value in case of frame overshoot.
-                transform.localScale = Vector3.Lerp(transform.localScale, endScale, elaspedTime / growTime);
+                transform.localScale = Vector3.Lerp(transform.localScale, endScale, elapsedTime / growTime);
                 yield return null;
             }
 

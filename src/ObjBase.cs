@@ -29,12 +29,12 @@ namespace BlackHole.SceneObject
 
         private IEnumerator AttractLerp(Transform hole)
         {
-            float elaspedTime = 0f;
+            float elapsedTime = 0f;
             Vector3 startPos = transform.position;
-            while (elaspedTime < attractTime)
+            while (elapsedTime < attractTime)
             {
-                elaspedTime += Time.deltaTime;
-                transform.position = Vector3.Lerp(startPos, hole.position, elaspedTime / attractTime);
+                elapsedTime += Time.deltaTime;
+                transform.position = Vector3.Lerp(startPos, hole.position, elapsedTime / attractTime);
                 yield return null;
             }
             gameObject.SetActive(false);

@@ -23,17 +23,17 @@ namespace BlackHole.Player
 
         private IEnumerator ChildrenSizeGrowLerp(float targetRadius, float targetCamScale)
         {
-            float elaspedTime = 0f;
+            float elapsedTime = 0f;
             Vector3 endScale = baseScale * (targetRadius * scaleRadiusRatio);
             // The camera holder scales uniformly to CamDistanceScale alongside the hole, over the
             // same growTime.
             Vector3 endCamScale = new Vector3(targetCamScale, targetCamScale, targetCamScale);
 
-            while (elaspedTime < growTime)
+            while (elapsedTime < growTime)
             {
-                elaspedTime += Time.deltaTime;
-                transform.localScale = Vector3.Lerp(transform.localScale, endScale, elaspedTime / growTime);
-                scaleSyncHolder_Cam.localScale = Vector3.Lerp(scaleSyncHolder_Cam.localScale, endCamScale, elaspedTime / growTime);
+                elapsedTime += Time.deltaTime;
+                transform.localScale = Vector3.Lerp(transform.localScale, endScale, elapsedTime / growTime);
+                scaleSyncHolder_Cam.localScale = Vector3.Lerp(scaleSyncHolder_Cam.localScale, endCamScale, elapsedTime / growTime);
                 yield return null;
             }
 
