@@ -10,7 +10,7 @@ namespace BlackHole.Player
     public class PlayerReviveCtrl : HoleReviveCtrl
     {
 
-        private static OpenAdResultCallback afr = delegate (bool isSuccess)
+        private static OpenAdResultCallback adResultCallback = delegate (bool isSuccess)
         {
             if (isSuccess)
             {
@@ -22,7 +22,7 @@ namespace BlackHole.Player
         {
             // An ad is requested on every death. The analytics event is sent only when it opens
             // successfully.
-            LyAds.openAd("hd_death", afr);
+            LyAds.openAd("hd_death", adResultCallback);
             StartCoroutine(ReviveCountDown());
             // Returns the base coroutine for the caller to run, so the countdown and the revive
             // run in parallel.
