@@ -71,7 +71,6 @@ namespace BlackHole.Player
         private IEnumerator FindEatThings(float radius)
         {
             m_CurState = State.FindEat;
-            ObjBase obj = null;
             while (m_CurState != State.MoveToEat)
             {
                 // The sphere is centred on the hole's ground projection, not its true height.
@@ -92,7 +91,6 @@ namespace BlackHole.Player
                         // nearest.
                         if (m_ObjBaseList[j].GetObjectData().ConsumeLevel < m_BlackHoleCtrl.HoleData.CurrentHoleLevel && m_ObjBaseList[j].gameObject.activeSelf)
                         {
-                            obj = m_ObjBaseList[j];
                             m_TargetPos = new Vector3(m_ObjBaseList[j].transform.position.x, 0, m_ObjBaseList[j].transform.position.z);
                             m_ToTargetDis = Vector3.Distance(m_TargetPos, LocalPos);              
                             // A target nearer than 0.2 is skipped because the direction to it

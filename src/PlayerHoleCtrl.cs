@@ -99,15 +99,15 @@ namespace BlackHole.Player
         {
             //若在经典模式杀人  更新排行榜 排行榜更改标题
             if (GarvedexGameKernel.Get<LocalDataMgr>().CurLoadSceneType == SceneType.Classic)
-                GarvedexGameKernel.Get<AppFacade>().SendNotification("CHANGEATOTHER", (object)HoleData.CurrentKillCount_Total);
+                GarvedexGameKernel.Get<AppFacade>().SendNotification("CHANGEATOTHER", HoleData.CurrentKillCount_Total);
             //显示即将升级UI提示
-            GarvedexGameKernel.Get<AppFacade>().SendNotification("SHOWKILLSTREAKTITLE", (object)HoleData.CurrentKillCount_ThisLife);
+            GarvedexGameKernel.Get<AppFacade>().SendNotification("SHOWKILLSTREAKTITLE", HoleData.CurrentKillCount_ThisLife);
         }
 
         private void DisplayUITitle()
         {
 
-            GarvedexGameKernel.Get<AppFacade>().SendNotification("SHOWHOLELEVELTITLE", (object)HoleData.CurrentHoleLevel);
+            GarvedexGameKernel.Get<AppFacade>().SendNotification("SHOWHOLELEVELTITLE", HoleData.CurrentHoleLevel);
 
         }
 
